@@ -575,7 +575,7 @@ public partial class CommonInfoBar : MonoBehaviour
 
   //infobarの情報更新
   public void UpdateInfoBar () {
-
+    RefreshViewData();
   }
 
   void test () {
