@@ -1,0 +1,42 @@
+using Xunit;
+
+public class TableTests
+{
+	static DBcsvData Db(string name)
+	{
+		return CSVManager.instance.GetDBcsvData("DB - " + name);
+	}
+
+	// Job 3: SceneManager's Awake loads the tables; cells read by tag and 1-based row
+	[Fact]
+	public void SceneLoadsTablesReadByTagAndRow()
+	{
+		Scene.Reset();
+		Scene.Tables();
+		Assert.Equal("薬草", Db("Item").GetData("name", 2));
+		Assert.Equal(20, Db("Item").GetData2Int("price", 2));
+		Assert.Equal(1.5f, Db("Enemy").GetData2Float("earth_height", 2));
+		Assert.Equal(9, Db("Quest").GetData2Int("max_floor", 2));
+		Assert.Equal("lily", Db("TalkEvent").GetData("Character", 3));
+	}
+
+	// Unknown tag, empty cell, a name with no file, and one load per key
+	[Fact]
+	public void TableRulesForMissingCellsFilesAndReloads()
+	{
+		Scene.Reset();
+		Scene.Tables();
+		DBcsvData item = Db("Item");
+		Assert.Null(item.GetData("nope", 1));
+		Assert.Equal(-1, item.GetData2Int("nope", 1));
+		Assert.Equal(-1f, item.GetData2Float("nope", 1));
+		Assert.Equal(0, item.GetData2Int("infect", 2));
+		Assert.True(CSVManager.instance.LoadDBData("DB - Nothing"));
+		Assert.Equal(0, Db("Nothing").ColumnSize);
+		Assert.Null(Db("Nothing").GetData("id", 1));
+		int count = CSVManager.instance.DataCount;
+		Scene.Tables();
+		Assert.Same(item, Db("Item"));
+		Assert.Equal(count, CSVManager.instance.DataCount);
+	}
+}
