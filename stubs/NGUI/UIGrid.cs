@@ -4,7 +4,6 @@ using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-	public float cellWidth = 200.0f;	// one column, so only cellHeight spaces the cells
 	public float cellHeight = 200.0f;
 
 	public void Reposition()

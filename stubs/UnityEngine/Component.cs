@@ -26,12 +26,6 @@ namespace UnityEngine
 			set { m_gameObject.name = value; }
 		}
 
-		public string tag
-		{
-			get { return m_gameObject.tag; }
-			set { m_gameObject.tag = value; }
-		}
-
 		public T GetComponent<T>()
 		{
 			return m_gameObject.GetComponent<T>();
@@ -47,12 +41,7 @@ namespace UnityEngine
 			return m_gameObject.GetComponentsInChildren<T>(includeInactive);
 		}
 
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			m_gameObject.SendMessage(methodName, value, options);
-		}
-
-		// オブジェクトの状態に合わせて Awake / OnEnable / OnDisable を呼ぶ
+		// オブジェクトの状態に合わせて Awake を呼び、Update を受けるかを決める
 		internal virtual void Sync(bool bObjectLive)
 		{
 		}
@@ -84,10 +73,7 @@ namespace UnityEngine
 				m_bAwoken = true;
 				Receive("Awake", null);
 			}
-			bool bLive = bObjectLive && m_bEnabled && !m_bDestroyed && m_gameObject.activeInHierarchy;
-			if (bLive == m_bLive) return;
-			m_bLive = bLive;
-			Receive(bLive ? "OnEnable" : "OnDisable", null);
+			m_bLive = bObjectLive && m_bEnabled && !m_bDestroyed && m_gameObject.activeInHierarchy;
 		}
 
 		// エンジンが毎フレーム呼ぶ（MonoBehaviour は Update、AudioSource は再生位置）

@@ -5,12 +5,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions
-	{
-		RequireReceiver,
-		DontRequireReceiver,
-	}
-
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> m_components = new List<Component>();
@@ -41,11 +35,6 @@ namespace UnityEngine
 		public Transform transform
 		{
 			get { return m_transform; }
-		}
-
-		public GameObject gameObject
-		{
-			get { return this; }
 		}
 
 		public bool activeSelf
@@ -138,7 +127,7 @@ namespace UnityEngine
 			}
 		}
 
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void SendMessage(string methodName, object value = null)
 		{
 			if (!activeInHierarchy) return;
 			foreach (Component c in m_components.ToArray())
@@ -146,11 +135,6 @@ namespace UnityEngine
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb != null) mb.Receive(methodName, value);
 			}
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			SendMessage(methodName, null, options);
 		}
 
 		public static GameObject Find(string name)

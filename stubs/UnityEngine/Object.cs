@@ -109,11 +109,6 @@ namespace UnityEngine
 			return clone;
 		}
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)Instantiate((Object)original);
-		}
-
 		static GameObject CloneHierarchy(GameObject src, Dictionary<Object, Object> map)
 		{
 			GameObject go = new GameObject(src.m_name, false);

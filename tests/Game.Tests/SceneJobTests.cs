@@ -264,16 +264,16 @@ public class SceneJobTests
 	{
 		Scene.Reset();
 		DebugEnemyCheck d = Check();
-		d.SendMessage("prevEnemy");
+		d.gameObject.SendMessage("prevEnemy");
 		Host.Frame();
 		Assert.Equal("ドラゴン", d.labelName.text);
 		Assert.Equal("引き裂く|\n威力：150（攻击，1回，单体，无属性）|\n\n样本伤害：\u3000120|", Row(d, 1));
 		Assert.Equal("吸血|\n威力：80（吸收，1回，单体，暗属性）|\n\n样本伤害：\u30000|", Row(d, 2));
 		Assert.Equal("竜の咆哮|\n比例：50（比例，1回，全体，无属性）||", Row(d, 3));
-		d.SendMessage("nextEnemy");
+		d.gameObject.SendMessage("nextEnemy");
 		Host.Frame();
 		Assert.Equal("スライム", d.labelName.text);
-		d.SendMessage("nextEnemy");
+		d.gameObject.SendMessage("nextEnemy");
 		Host.Frame();
 		Assert.Equal("噛みつき|\n威力：90（攻击，2回，单体，无属性）|\n\n样本伤害：\u300013|", Row(d, 1));
 		Assert.Equal("|||", Row(d, 2) + Row(d, 3).Substring(3));
