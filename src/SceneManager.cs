@@ -25,9 +25,9 @@ public class SceneManager : MonoBehaviour
 	}
 	// 商品ごとの金額と綺羅星数
 	public static List<RMData> m_RMDataList = new List<RMData>() {
-		new RMData() { m_iRM = 120, m_iCrystal = 1 },
-		new RMData() { m_iRM = 360, m_iCrystal = 3 },
-		new RMData() { m_iRM = 600, m_iCrystal = 5 },
+		new RMData() { m_iRM = 100, m_iCrystal = 10 },
+		new RMData() { m_iRM = 480, m_iCrystal = 50 },
+		new RMData() { m_iRM = 900, m_iCrystal = 100 },
 	};
 
 	// ルートオブジェクト名

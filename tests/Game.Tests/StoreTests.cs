@@ -56,8 +56,8 @@ public class StoreTests
 				Assert.Equal("P" + i, Const.CRYSTAL_LABEL_ITEM[i, 2]);
 				Assert.Equal(old[i, 3], Const.CRYSTAL_LABEL_ITEM[i, 3]);
 			}
-			Assert.Equal(rm + 360 + 600, RM(bar));
-			Assert.Equal(3 + 5, Player.instance.exCoin);
+			Assert.Equal(rm + 480 + 900, RM(bar));
+			Assert.Equal(50 + 100, Player.instance.exCoin);
 			Assert.Empty(Iab.GetPurchases());
 			Assert.False(Iab.IsAddSuccess());
 			Assert.Equal("Title", Application.loadedLevelName);
