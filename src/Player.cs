@@ -104,10 +104,7 @@ public class Player {
 	}
 	// 装備 (前の装備は外れる)
 	public void setCharaEquipInv(int charaId, EquipInv e) {
-		EquipInv old = _charaEquipInv[charaId, e.type];
-		if (old != null) {
-			old.charaId = -1;
-		}
+		setCharaBlankEquipInv(charaId, e.type);
 		_charaEquipInv[charaId, e.type] = e;
 		e.charaId = charaId;
 	}
