@@ -68,8 +68,6 @@ public class CSVData {
 	        m_bHoldData = true;
 	       
 	        // ColumnSize is the line count, and RowSize is the field count of the first line only.
-	        // A later line with fewer fields can still throw in GetData, even when the bounds
-	        // check passes.
 	        m_iColumnSize = m_strList.Count;
 	        if (m_iColumnSize > 0)
 	            m_iRowSize = m_strList[0].Count;
@@ -89,7 +87,8 @@ public class CSVData {
         // Negative indexes pass this check, and the list indexer throws on them.
         if (m_strList != null
             && ColumnSize > iColumn
-            && RowSize > iRow)
+            && RowSize > iRow
+            && m_strList[iColumn].Count > iRow)
         {
             strData = m_strList[iColumn][iRow];
         }
@@ -135,9 +134,7 @@ public class CSVData {
         {
             try
             {
-                // float.Parse follows the current culture, so "1.5" can fail or misread on devices
-                // that use a comma as the decimal mark.
-                fData = float.Parse(strData);
+                fData = float.Parse(strData, System.Globalization.CultureInfo.InvariantCulture);
             }
             catch
             {

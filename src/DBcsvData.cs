@@ -81,7 +81,7 @@ public class DBcsvData : CSVData
 		if( strText != null )
 		 {
 			try {
-				fReturn = float.Parse(strText);
+				fReturn = float.Parse(strText, System.Globalization.CultureInfo.InvariantCulture);
 			} catch {
 				Debug.Log( "GetData2Float:error" );
 			}

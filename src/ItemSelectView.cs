@@ -356,7 +356,7 @@ public class ItemSelectView : MonoBehaviour {
 		SetOKButtonLabel("关闭\0");
 		ReSetOKFlag();
 		gameObject.SetActive(true);
-		m_bAutoClose = true;
+		m_bAutoClose = bAutoClose;
 		// Hides the shared back-home button while the panel is open. m_bShowBackButton remembers
 		// this so End restores it.
 		if (SceneManager.messageSystem.commonInfoBar.IsShowBackHome() == true){

@@ -101,7 +101,7 @@ public class LoadingMain : MonoBehaviour {
         {
             string logString
                 = scenes[i].strSceneName + " : "
-                + ((scenes[i].iProgress == 100) ? "完成" : scenes[i].iProgress + "%%")
+                + ((scenes[i].iProgress == 100) ? "完成" : scenes[i].iProgress + "%")
                 + " : " + scenes[i].fLoadTime * 1000 + "ms";
 
             log.text += logString + '\n';

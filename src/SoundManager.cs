@@ -124,8 +124,11 @@ public class SoundManager : MonoBehaviour
 			voice.mute = volume.VoiceMute;
 		}
 		
-		// 最終目標値を毎フレーム設定
-		BGMsource.volume = volume.BGM;
+		// 最終目標値を毎フレーム設定（フェードイン中はTweenに任せる）
+		TweenVolume twBGM = BGMsource.GetComponent<TweenVolume>();
+		if( twBGM == null || twBGM.enabled == false ) {
+			BGMsource.volume = volume.BGM;
+		}
 		
 		foreach(AudioSource voice in VoiceSources){
 			voice.volume = volume.Voice;

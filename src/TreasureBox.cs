@@ -87,10 +87,8 @@ public class TreasureBox : MonoBehaviour
 			if     ( treasure.equipId != 0 ){ iBoxColor = 1; }// 装備
 			else if( treasure.item.type == Const.ITEM_TYPE_JEWEL || treasure.item.type == Const.ITEM_TYPE_VIRUS ){ iBoxColor = 2; }//ビルダーゼロ，耐性カプセル
 			else{ iBoxColor = 0;/*その他*/}
-			// Both sprites take the same name, so the opened and closed box look the same except
-			// for alpha.
 			m_spriteNotOpen.spriteName = "Treasure" + iBoxColor + "_0";
-			m_spriteOpened .spriteName = "Treasure" + iBoxColor + "_0";
+			m_spriteOpened .spriteName = "Treasure" + iBoxColor + "_1";
 			TweenAlpha.Begin( m_taTreasureOpened   .gameObject, 0.3f, 0 ).ignoreTimeScale = false;
 			TweenAlpha.Begin( m_taTreasureNotOpen  .gameObject, 0.3f, 1 ).ignoreTimeScale = false;
 			TweenAlpha.Begin( m_spriteBoxShadow.gameObject, 0.3f, 0.5f ).ignoreTimeScale = false;

@@ -3,7 +3,7 @@ using Xunit;
 
 public class ItemSelectTests
 {
-	static ItemSelectView View(bool multi)
+	static ItemSelectView View(bool multi, bool autoClose = true)
 	{
 		Scene.Reset();
 		Scene.Tables();
@@ -23,7 +23,7 @@ public class ItemSelectTests
 		v.m_prefabItemListViewCell = c;
 		Scene.Child(v.gameObject, "Label-Caption").AddComponent<UILabel>();
 		Host.Frame();
-		v.Begin("List", multi);
+		v.Begin("List", multi, autoClose);
 		Scene.Run(0.3f);
 		return v;
 	}
@@ -126,6 +126,19 @@ public class ItemSelectTests
 		Scene.Run(0.3f);
 		Assert.False(v.IsRunning());
 		Assert.Same(b.itemData, v.GetSelectedItem());
+	}
+
+	// Job 11: a view begun without auto-close stays open on OK, keeping the pick
+	[Fact]
+	public void OKWithoutAutoCloseKeepsViewOpen()
+	{
+		ItemSelectView v = View(true, false);
+		v.SetOKButtonLabel("OK");
+		v.AddEquipInv(Equip.ID(1)).SelectItem();
+		Press(v, "OnOKButton");
+		Scene.Run(0.3f);
+		Assert.True(v.IsOKButtonClicked() && v.IsRunning());
+		Assert.Equal(1, v.SelectedItemCount());
 	}
 
 	// Job 11: the back key closes the count chooser first, then the view, leaving no pick

@@ -144,7 +144,7 @@ public class SceneJobTests
 		Scene.Reset();
 		TreasureBox tb = Box();
 		Assert.Equal("フレイムブレード(素材) × 1/GetIcon_EQUIP_WEAPON/IconFrame2", Play(tb, 2)[0]);
-		Assert.Equal("Treasure1_0", S(tb.transform, "TreasurBox/TreasureBoxOpened").spriteName);
+		Assert.Equal("Treasure1_1", S(tb.transform, "TreasurBox/TreasureBoxOpened").spriteName);
 		Assert.Equal(new[] { "ビルダーゼロ × 1/GetIcon_JEWEL/IconFrame4" }, Play(tb, 3));
 		Assert.Equal("Treasure2_0", S(tb.transform, "TreasurBox/TreasureBoxNotOpen").spriteName);
 		tb.Begin(4);

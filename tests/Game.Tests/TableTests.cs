@@ -1,3 +1,4 @@
+using System.Globalization;
 using Xunit;
 
 public class TableTests
@@ -31,6 +32,8 @@ public class TableTests
 		Assert.Equal(-1, item.GetData2Int("nope", 1));
 		Assert.Equal(-1f, item.GetData2Float("nope", 1));
 		Assert.Equal(0, item.GetData2Int("infect", 2));
+		// 末尾の改行が残す空行も範囲外のセルとして読める
+		Assert.Null(item.GetData("name", item.ColumnSize));
 		Assert.True(CSVManager.instance.LoadDBData("DB - Nothing"));
 		Assert.Equal(0, Db("Nothing").ColumnSize);
 		Assert.Null(Db("Nothing").GetData("id", 1));
@@ -38,5 +41,26 @@ public class TableTests
 		Scene.Tables();
 		Assert.Same(item, Db("Item"));
 		Assert.Equal(count, CSVManager.instance.DataCount);
+	}
+
+	// Decimals in the tables use a dot whatever the device's number format
+	[Fact]
+	public void FloatCellsIgnoreTheDeviceDecimalMark()
+	{
+		Scene.Reset();
+		Scene.Tables();
+		CultureInfo saved = CultureInfo.CurrentCulture;
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try
+		{
+			Assert.Equal(1.5f, Db("Enemy").GetData2Float("earth_height", 2));
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = saved;
+		}
 	}
 }
