@@ -171,7 +171,7 @@ public class LoadingMain : MonoBehaviour {
                         break;
 
                     //端末が決済サービス対応しているかのチェック
-                    case ((int)LOAD_MAIN_PHASE.STORE_LISTENER_INIT + 1):
+                    case (int)LOAD_MAIN_PHASE.STORE_LISTENER_CHECK1:
                         if (storeListener.IsBillingSupported() == false)
                         {
                             ChangeCompletedPhase();
@@ -187,7 +187,7 @@ public class LoadingMain : MonoBehaviour {
                         break;
 
                     //綺羅星を取得
-                    case ((int)LOAD_MAIN_PHASE.STORE_LISTENER_CHECK1 + 1):
+                    case (int)LOAD_MAIN_PHASE.STORE_LISTENER_CHECK2:
                         if (storeListener.IsBillingSupported() == false)
                         {
                             ChangeCompletedPhase();
@@ -209,7 +209,7 @@ public class LoadingMain : MonoBehaviour {
                         break;
 
                     //アイテムの購入を確認
-                    case ((int)LOAD_MAIN_PHASE.STORE_LISTENER_CHECK2 + 1):
+                    case (int)LOAD_MAIN_PHASE.STORE_LISTENER_CHECK3:
                         if (storeListener.GetPurchases() != null &&
                             storeListener.GetPurchases().Count != 0)
                         {
@@ -235,7 +235,7 @@ public class LoadingMain : MonoBehaviour {
 
                     //現在データと比較
                     //消費した数に応じて、加算する
-                    case ((int)LOAD_MAIN_PHASE.STORE_LISTENER_CHECK3 + 1):
+                    case (int)LOAD_MAIN_PHASE.STORE_LISTENER_CHECK4:
                         if (InfectionGoogleIABEventListener.Instance.IsAddSuccess())
                         {
                             InfectionGoogleIABEventListener.Instance.ResetSuccessFlag();
