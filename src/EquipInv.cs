@@ -317,8 +317,7 @@ public class EquipInv : BaseInv {
 	}
     
 	private int fixRarity() {
-		int i = 0;
-		return equip.rarity + i;
+		return equip.rarity;
 	}
 	public override int price {
 		get {
