@@ -51,14 +51,14 @@ public class TreasureBox : MonoBehaviour
 				m_strDrawTextList.Add( treasure.item.name + " × " + treasure.num );
 				// The icon type is an offset from MATERIAL by item type, so the enum values must
 				// follow item type order; equipment below works the same way from EQUIP_WEAPON.
-				m_iconTypeList.Add( (GetItem.ICON_TYPE)(GetItem.ICON_TYPE.MATERIAL + treasure.item.type) );
+				m_iconTypeList.Add( GetItem.ICON_TYPE.MATERIAL + treasure.item.type );
 				m_iRealityList.Add( treasure.item.rarity );
 			}
 			else
 			{
 				// 装備
 				m_strDrawTextList.Add( treasure.equip.name + Const.EQUIP_EX_MATERIAL_NAME + " × " + treasure.num );
-				m_iconTypeList.Add( (GetItem.ICON_TYPE)(GetItem.ICON_TYPE.EQUIP_WEAPON + treasure.equip.type) );
+				m_iconTypeList.Add( GetItem.ICON_TYPE.EQUIP_WEAPON + treasure.equip.type );
 				m_iRealityList.Add( treasure.equip.rarity );
 			}
 		}
