@@ -36,7 +36,7 @@ public class DataTests
 		return b;
 	}
 
-	// Job 4: items and equipment read their rows by id after the tables load
+	// Items and equipment read their rows by id after the tables load
 	[Fact]
 	public void ItemAndEquipRowsReadById()
 	{
@@ -49,7 +49,7 @@ public class DataTests
 			new object[] { e.id, e.type, e.name, e.rarity, e.hp, e.atk, e.def, e.ice, e.price });
 	}
 
-	// Job 4: id 0 is the blank, an id past the table has zero fields, bonuses count repeats
+	// Id 0 is the blank, an id past the table has zero fields, bonuses count repeats
 	[Fact]
 	public void BlankPastTableAndItemBonus()
 	{
@@ -69,7 +69,7 @@ public class DataTests
 			new[] { b.hp, b.atk, b.def, b.fire, b.dark, b.weight, b.pick, b.infect, b.price, b.exState });
 	}
 
-	// Job 5: enemy stats and the action of an ordinary turn
+	// Enemy stats and the action of an ordinary turn
 	[Fact]
 	public void EnemyStatsAndNormalAction()
 	{
@@ -85,7 +85,7 @@ public class DataTests
 		Assert.Equal(new object[] { "吸血", 2, 80, 4 }, new object[] { a.name, a.type, a.pow, a.element });
 	}
 
-	// Job 5: extra on turn % 5 % 2 == 0, boss on turn % 5 == 0, 31 from the time-up turn
+	// Extra on turn % 5 % 2 == 0, boss on turn % 5 == 0, 31 from the time-up turn
 	[Fact]
 	public void EnemyActionByTurn()
 	{
@@ -100,7 +100,7 @@ public class DataTests
 		Assert.Equal("時間切れ", bat.getAction(t).name);
 	}
 
-	// Job 6: normal damage spreads by the infect value around atk - def / 2
+	// Normal damage spreads by the infect value around atk - def / 2
 	[Fact]
 	public void NormalDamageWithinSpread()
 	{
@@ -117,7 +117,7 @@ public class DataTests
 		Assert.Equal(1, m.normalDamage(0, 0, 0));
 	}
 
-	// Job 6: element damage only when the attack element beats the defence; turn order
+	// Element damage only when the attack element beats the defence; turn order
 	[Fact]
 	public void ElementDamageAndTurnOrder()
 	{
@@ -130,7 +130,7 @@ public class DataTests
 		Assert.Equal(new[] { 0, 1, 2, 3, -1, -1 }, m.actionTurn());
 	}
 
-	// Job 7: the player's characters are named and gain levels by exp
+	// The player's characters are named and gain levels by exp
 	[Fact]
 	public void CharactersNamedAndLevelUp()
 	{
@@ -152,7 +152,7 @@ public class DataTests
 		finally { Free(); }
 	}
 
-	// Job 7: weapon and accessory add to the stats; unequipping frees slot and item
+	// Weapon and accessory add to the stats; unequipping frees slot and item
 	[Fact]
 	public void EquipAddsAndUnequipFrees()
 	{
@@ -182,7 +182,7 @@ public class DataTests
 		finally { Free(); }
 	}
 
-	// Job 8: composing adds the bonus and marks the material created
+	// Composing adds the bonus and marks the material created
 	[Fact]
 	public void CompoEquipAddsBonusAndCreates()
 	{
@@ -194,7 +194,7 @@ public class DataTests
 		Assert.Equal("ショートソード", e.name);
 	}
 
-	// Job 8: no ex roll at compo level 0; at level 2 certain ranks, certain ranks, re-roll and the prefixed name
+	// No ex roll at compo level 0; at level 2 certain ranks, certain ranks, re-roll and the prefixed name
 	[Fact]
 	public void CompoExRolls()
 	{

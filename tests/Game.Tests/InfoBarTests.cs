@@ -27,7 +27,7 @@ public class InfoBarTests : IDisposable
 
 	static bool On(Component c) { return c.gameObject.activeSelf; }
 
-	// Job 12: the bar shows the player's level, exp, coins and the quest with its time and progress
+	// The bar shows the player's level, exp, coins and the quest with its time and progress
 	[Fact]
 	public void BarShowsPlayerAndQuest()
 	{
@@ -43,7 +43,7 @@ public class InfoBarTests : IDisposable
 		Assert.Equal(6, Marks(bar));
 	}
 
-	// Job 12: under an hour mm:ss; quest ended: no marks, "未探索", "00:00"; EXP press swaps panels
+	// Under an hour mm:ss; quest ended: no marks, "未探索", "00:00"; EXP press swaps panels
 	[Fact]
 	public void TimeQuestEndAndExpPanel()
 	{
@@ -67,7 +67,7 @@ public class InfoBarTests : IDisposable
 		Assert.True(On(bar.m_labelMapCap) && On(bar.m_labelNextCap) && On(bar.m_labelMapName) && On(bar.m_labelNextTime));
 	}
 
-	// Job 12: dungeon floor "3-2" or tote counters; back home by press or Escape; retire confirmation; map press
+	// Dungeon floor "3-2" or tote counters; back home by press or Escape; retire confirmation; map press
 	[Fact]
 	public void DungeonCounterBackHomeRetireAndMap()
 	{
@@ -129,7 +129,7 @@ public class InfoBarTests : IDisposable
 		Assert.Equal(DungeonConst.SCENE_NAME, Application.loadedLevelName);
 	}
 
-	// Job 12: hidden on the title but RMCount; Show, scene title with and without sprite, RM total
+	// Hidden on the title but RMCount; Show, scene title with and without sprite, RM total
 	[Fact]
 	public void TitleHideShowSceneTitleAndRM()
 	{

@@ -33,7 +33,7 @@ public class ItemSelectTests
 	static bool On(ItemSelectViewCell c, string n) { return T(c, n).gameObject.activeSelf; }
 	static void Press(ItemSelectView v, params string[] s) { foreach (string m in s) v.gameObject.SendMessage(m); }
 
-	// Job 11: cells of every kind show their text; a single pick closes the view and is returned
+	// Cells of every kind show their text; a single pick closes the view and is returned
 	[Fact]
 	public void SinglePickListsCellsAndReturnsPick()
 	{
@@ -76,7 +76,7 @@ public class ItemSelectTests
 		Assert.True(SceneManager.messageSystem.commonInfoBar.IsShowBackHome());
 	}
 
-	// Job 11: multi-pick, OK button, count chooser, coin-over cell, unpick, OK press
+	// Multi-pick, OK button, count chooser, coin-over cell, unpick, OK press
 	[Fact]
 	public void MultiPickCountChooserAndOK()
 	{
@@ -128,7 +128,7 @@ public class ItemSelectTests
 		Assert.Same(b.itemData, v.GetSelectedItem());
 	}
 
-	// Job 11: a view begun without auto-close stays open on OK, keeping the pick
+	// A view begun without auto-close stays open on OK, keeping the pick
 	[Fact]
 	public void OKWithoutAutoCloseKeepsViewOpen()
 	{
@@ -141,7 +141,7 @@ public class ItemSelectTests
 		Assert.Equal(1, v.SelectedItemCount());
 	}
 
-	// Job 11: the back key closes the count chooser first, then the view, leaving no pick
+	// The back key closes the count chooser first, then the view, leaving no pick
 	[Fact]
 	public void BackKeyClosesChooserThenView()
 	{

@@ -3,7 +3,7 @@ using Xunit;
 
 public class PopupTests
 {
-	// Job 13: the coin refreshes the bar as it appears, rises and is gone after 0.5 s
+	// The coin refreshes the bar as it appears, rises and is gone after 0.5 s
 	[Fact]
 	public void CoinRefreshesBarRisesAndGoes()
 	{
@@ -27,7 +27,7 @@ public class PopupTests
 		Assert.True(coin == null && go == null);
 	}
 
-	// Job 13: the crystal popup shows "+ 3", rises 100 and is gone when its 0.8 s move ends
+	// The crystal popup shows "+ 3", rises 100 and is gone when its 0.8 s move ends
 	[Fact]
 	public void CrystalShowsCountRisesAndGoes()
 	{

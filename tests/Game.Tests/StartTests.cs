@@ -3,7 +3,7 @@ using Xunit;
 
 public class StartTests
 {
-	// Job 1: the loading scene runs to the title level, billing answering unsupported
+	// The loading scene runs to the title level, billing answering unsupported
 	[Fact]
 	public void LoadingReachesTitleAfterThreeSeconds()
 	{

@@ -38,7 +38,7 @@ public class StoreTests
 		return int.Parse(bar.m_labelRMCount.text.Trim('　', '元'), NumberStyles.AllowThousands);
 	}
 
-	// Job 2: store labels from the products, each purchase adds its money and crystals, then Title
+	// Store labels from the products, each purchase adds its money and crystals, then Title
 	[Fact]
 	public void PurchasesAddMoneyAndCrystalsThenTitle()
 	{

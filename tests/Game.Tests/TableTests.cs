@@ -8,7 +8,7 @@ public class TableTests
 		return CSVManager.instance.GetDBcsvData("DB - " + name);
 	}
 
-	// Job 3: SceneManager's Awake loads the tables; cells read by tag and 1-based row
+	// SceneManager's Awake loads the tables; cells read by tag and 1-based row
 	[Fact]
 	public void SceneLoadsTablesReadByTagAndRow()
 	{

@@ -13,7 +13,7 @@ public class WindowTests
 
 	static void Press(Component c, string s) { c.gameObject.SendMessage(s); }
 
-	// Job 9: Yes/No window opens, Yes sets the result and closes after the shrink
+	// Yes/No window opens, Yes sets the result and closes after the shrink
 	[Fact]
 	public void MessageWindowYesClosesWindow()
 	{
@@ -33,7 +33,7 @@ public class WindowTests
 		Assert.Equal(Vector3.zero, w.m_goWindow.transform.localScale);
 	}
 
-	// Job 9: other layout's button and presses after close change nothing; OK and no-button layouts
+	// Other layout's button and presses after close change nothing; OK and no-button layouts
 	[Fact]
 	public void MessageWindowLayoutsAndIgnoredPresses()
 	{
@@ -90,7 +90,7 @@ public class WindowTests
 		Assert.StartsWith("Celis", w.m_labelTitle.text);
 	}
 
-	// Job 10: class 0 is offered classes 1 and 2; B sets the result and closes
+	// Class 0 is offered classes 1 and 2; B sets the result and closes
 	[Fact]
 	public void ClassChangeOffersFirstClassesAndPicksB()
 	{
@@ -105,7 +105,7 @@ public class WindowTests
 		Assert.False(w.IsMessageWindowOpend());
 	}
 
-	// Job 10: class 2 (rank 1) is offered 3 and 4; A picks, a press after close changes nothing
+	// Class 2 (rank 1) is offered 3 and 4; A picks, a press after close changes nothing
 	[Fact]
 	public void ClassChangeSecondRankAndLatePress()
 	{

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class SceneJobTests
+public class SceneTests
 {
 	static GameObject C(GameObject p, string n) => Scene.Child(p, n);
 	static T Add<T>(GameObject p, string n) where T : Component => C(p, n).AddComponent<T>();
@@ -25,7 +25,7 @@ public class SceneJobTests
 		return cs;
 	}
 
-	// Job 14: a weapon's show runs glyph, slide-in, flash, then ends; both sides show icon and frame
+	// A weapon's show runs glyph, slide-in, flash, then ends; both sides show icon and frame
 	[Fact]
 	public void CompoShowRunsToEnd()
 	{
@@ -56,7 +56,7 @@ public class SceneJobTests
 		Assert.Equal(0f, cs.m_spriteFade.alpha);
 	}
 
-	// Job 14: an accessory's icon; a recompose with no materials runs the same show to its end
+	// An accessory's icon; a recompose with no materials runs the same show to its end
 	[Fact]
 	public void CompoShowAccessoryRecompo()
 	{
@@ -120,7 +120,7 @@ public class SceneJobTests
 		return got;
 	}
 
-	// Job 15: item, coins, exp pop out in order 0.8 s apart, each rising and gone; then the box is done
+	// Item, coins, exp pop out in order 0.8 s apart, each rising and gone; then the box is done
 	[Fact]
 	public void TreasureBoxPopsRewardsInOrder()
 	{
@@ -137,7 +137,7 @@ public class SceneJobTests
 		Assert.All(seen, g => Assert.True(g == null));
 	}
 
-	// Job 15: equipment and jewel rewards and box colours; a rewardless floor; the arrow by rank
+	// Equipment and jewel rewards and box colours; a rewardless floor; the arrow by rank
 	[Fact]
 	public void TreasureBoxRewardKinds()
 	{
@@ -171,7 +171,7 @@ public class SceneJobTests
 		Scene.Run(0.45f);
 	}
 
-	// Job 16: quest 2 floor 1 plays page by page, sides and names as the table says, then ends
+	// Quest 2 floor 1 plays page by page, sides and names as the table says, then ends
 	[Fact]
 	public void TalkPlaysPagesToEnd()
 	{
@@ -203,7 +203,7 @@ public class SceneJobTests
 		Assert.True(it.screenOutR);
 	}
 
-	// Job 16: "Lily" maps to 2; a start while an event runs is dropped
+	// "Lily" maps to 2; a start while an event runs is dropped
 	[Fact]
 	public void TalkNamesAndBusyStart()
 	{
@@ -244,7 +244,7 @@ public class SceneJobTests
 		return s;
 	}
 
-	// Job 17: enemy 1's name, stats and actions 1, 2, 5 with kind, hits, target, element, damage or heal
+	// Enemy 1's name, stats and actions 1, 2, 5 with kind, hits, target, element, damage or heal
 	[Fact]
 	public void EnemyCheckShowsEnemyOne()
 	{
@@ -258,7 +258,7 @@ public class SceneJobTests
 		Assert.Equal("再生|\n比例：25（恢复，1回，自己，无属性）|\n\n恢复值：25|", Row(d, 3));
 	}
 
-	// Job 17: prev from 1 wraps to the last enemy, next past it to 1; drain, ratio and empty slots
+	// Prev from 1 wraps to the last enemy, next past it to 1; drain, ratio and empty slots
 	[Fact]
 	public void EnemyCheckWrapsAround()
 	{
@@ -297,7 +297,7 @@ public class SceneJobTests
 		return sm;
 	}
 
-	// Job 18: a BGM plays at the BGM volume, loops between its points, isn't restarted; another is
+	// A BGM plays at the BGM volume, loops between its points, isn't restarted; another is
 	[Fact]
 	public void SoundPlaysLoopingBgm()
 	{
@@ -317,7 +317,7 @@ public class SceneJobTests
 		Assert.Equal(0f, bgm.time);
 	}
 
-	// Job 18: SE on a free source at rate × SE volume, dropped when 16 play; voice; mutes; stops; bad index
+	// SE on a free source at rate × SE volume, dropped when 16 play; voice; mutes; stops; bad index
 	[Fact]
 	public void SoundSeVoiceMuteStop()
 	{
@@ -352,7 +352,7 @@ public class SceneJobTests
 		return go.AddComponent<DungeonMain>();
 	}
 
-	// Job 19: DungeonMain registers in the main scene; Hide pools it (Cleanup), Show brings it back
+	// DungeonMain registers in the main scene; Hide pools it (Cleanup), Show brings it back
 	[Fact]
 	public void SceneHidesToPoolAndShowsBack()
 	{
@@ -374,7 +374,7 @@ public class SceneJobTests
 		Assert.True(bar.IsShowDungeonInfo() && bar.IsShowRetire());
 	}
 
-	// Job 19: Hide and Show act only on a registered scene, once each way
+	// Hide and Show act only on a registered scene, once each way
 	[Fact]
 	public void SceneShowHideGuards()
 	{
